@@ -45,7 +45,7 @@ public static class PlayScene {
         h.gp_1 = New("gp_1", hud);
         h.gp_2 = New("gp_2", hud);
         h.gp3 = New("gp3", hud);
-        h.buttonsToDisable = new[] { New("FireButton", hud), New("JumpButton", hud) };
+        h.buttonsToDisable = new[] { New("FireButton", h.gp3), New("JumpButton", h.gp3) };
         h.totalEnemies_Kill = New("KillCounter", hud);
         Add<Text>("KillText", h.totalEnemies_Kill);
         h.healthBg = Add<Image>("HealthBar", hud);

@@ -298,10 +298,10 @@ namespace UnityEngine {
         public float volume = 1;
         public bool isPlaying;
 
-        public void Play() { isPlaying = true; Debug.Log("Sound: play " + clip.name + " at volume " + volume); }
-        public void Stop() { isPlaying = false; Debug.Log("Sound: stop " + clip.name); }
-        public void Pause() { isPlaying = false; Debug.Log("Sound: pause " + clip.name); }
-        public void UnPause() { isPlaying = true; Debug.Log("Sound: resume " + clip.name); }
+        public void Play() { isPlaying = true; Debug.Log("Sound: play " + clip?.name + " at volume " + volume); }
+        public void Stop() { isPlaying = false; Debug.Log("Sound: stop " + clip?.name); }
+        public void Pause() { isPlaying = false; Debug.Log("Sound: pause " + clip?.name); }
+        public void UnPause() { isPlaying = true; Debug.Log("Sound: resume " + clip?.name); }
         public void PlayOneShot(AudioClip shot) { Debug.Log("Sound: play once " + shot.name); }
     }
 
