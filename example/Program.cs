@@ -3,6 +3,7 @@
 using System;
 using System.Globalization;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class Program {
 
@@ -90,10 +91,10 @@ public static class Program {
         if (!o.activeSelf) return;
         var line = indent + o.name;
         foreach (var c in o.GetComponents<Component>()) {
-            if (c is UnityEngine.UI.Text) line += " \"" + ((UnityEngine.UI.Text)c).text.Replace("\n", "\\n") + "\"";
-            else if (c is UnityEngine.UI.Image) line += " fill " + ((UnityEngine.UI.Image)c).fillAmount + " " + ((UnityEngine.UI.Image)c).color;
+            if (c is Text text) line += " \"" + text.text.Replace("\n", "\\n") + "\"";
+            else if (c is Image image) line += " fill " + image.fillAmount + " " + image.color;
             else if (c is Animator) line += " [animator " + c + "]";
-            else if (c is Behaviour && !((Behaviour)c).enabled && !(c is iTween)) line += " (" + c.GetType().Name + " off)";
+            else if (c is Behaviour b && !b.enabled && !(c is iTween)) line += " (" + c.GetType().Name + " off)";
             if (c is FPSPlayer) line += " at " + o.transform.position;
         }
         Console.WriteLine(line);

@@ -41,7 +41,6 @@ namespace UnityEngine {
 
         // Sends Awake, OnEnable or OnDisable to the scripts below this object whose state changed.
         internal void Refresh() {
-            if (Engine.loading) return;
             foreach (var b in GetComponents<Behaviour>()) b.Refresh();
             for (int i = 0; i < transform.childCount; i++) transform.GetChild(i).gameObject.Refresh();
         }

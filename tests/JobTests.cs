@@ -93,9 +93,10 @@ public class JobTests {
     }
 
     [Theory]
+    [InlineData(1, false)]
     [InlineData(10, false)]
     [InlineData(2, true)]
-    public void KillCounterIsNeverShownOnLevel10(int level, bool shown) {
+    public void KillCounterIsNeverShownOnLevels1And10(int level, bool shown) {
         Play(level, "wait 3", "tap Gameplay Ok_dailoug_pressed", "wait 0.2");
         Assert.Equal(shown, Shown("KillCounter"));
     }
