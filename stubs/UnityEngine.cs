@@ -346,7 +346,8 @@ namespace UnityEngine {
         }
 
         public static void Run(float seconds) {
-            for (int i = 0; i < Math.Round(seconds / frameTime); i++) Frame();
+            double frames = Math.Round(seconds / frameTime);
+            for (int i = 0; i < frames; i++) Frame();
         }
 
         // The key is down for the one frame that this runs.
