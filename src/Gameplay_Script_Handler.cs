@@ -107,9 +107,9 @@ public class Gameplay_Script_Handler : MonoBehaviour {
         Time.timeScale = 1;
         PlayerPrefs.SetInt("ChartBoastPart", 1);
 
-        // A selected number above the child count loads no level, but the coroutine below still
-        // reads that index.
-        if(selectedLevel_Prefs <= totalLevels.Length) {
+        // A selected number at or above the child count loads no level, but the coroutine below
+        // still reads that index.
+        if(selectedLevel_Prefs < totalLevels.Length) {
             loadNextLevel(selectedLevel_Prefs);
         }
         StartCoroutine(loadScreenDisplay());
@@ -396,13 +396,13 @@ public class Gameplay_Script_Handler : MonoBehaviour {
             SoundManager_Script._instance.gp_Sound_Stop();
         }
         hide_all_game_play_buttons();
-        StartCoroutine(delayedTimeScaler_Pause());
+        StartCoroutine("delayedTimeScaler_Pause");
         pause_dailoug.SetActive(true);
     }
 
     /// <summary>
-    /// The dialog and ad come after 0.5 s of scaled time; the time scale is then lowered to near
-    /// zero.
+    /// The ad comes after 0.5 s of scaled time, unless resume_game_play stops this first; the time
+    /// scale is then lowered to near zero.
     /// </summary>
     IEnumerator delayedTimeScaler_Pause()
     {
@@ -441,6 +441,7 @@ public class Gameplay_Script_Handler : MonoBehaviour {
             SoundManager_Script._instance.gp_Sound_Resume();
 
         }
+        StopCoroutine("delayedTimeScaler_Pause");
         show_all_game_play_buttons();
         Time.timeScale = 1.0f;
         pause_dailoug.SetActive(false);
@@ -567,7 +568,8 @@ public class Gameplay_Script_Handler : MonoBehaviour {
         while (i <= coinPerLevel) {
             tempCoin = i;
             coinText.GetComponent<Text>().text = tempCoin.ToString();
-            yield return new WaitForSeconds(0.000001f);
+            // A step a frame, whatever the time scale, which drops to near zero 2 s after the count starts.
+            yield return null;
             i += 5;
         }
     }

@@ -156,7 +156,17 @@ namespace UnityEngine {
 
         // Runs the routine at once up to its first yield.
         public Coroutine StartCoroutine(IEnumerator routine) {
-            var c = new Coroutine { routine = routine, owner = this };
+            return Begin(routine, null);
+        }
+
+        // Runs this script's coroutine method of that name; only this form can be stopped by name.
+        public Coroutine StartCoroutine(string methodName) {
+            var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
+            return Begin((IEnumerator)method.Invoke(this, null), methodName);
+        }
+
+        Coroutine Begin(IEnumerator routine, string methodName) {
+            var c = new Coroutine { routine = routine, owner = this, methodName = methodName };
             Engine.routines.Add(c);
             c.Step();
             return c;
@@ -166,19 +176,32 @@ namespace UnityEngine {
         public void StopCoroutine(IEnumerator routine) {
             foreach (var c in Engine.routines.Where(c => c.routine == routine)) c.done = true;
         }
+
+        // Stops every coroutine of this script started by that name.
+        public void StopCoroutine(string methodName) {
+            foreach (var c in Engine.routines.Where(c => c.owner == this && c.methodName == methodName)) c.done = true;
+        }
     }
 
     public class Coroutine {
         internal IEnumerator routine;
         internal MonoBehaviour owner;
+        internal string methodName;
         internal bool done;
         int yieldFrame;
         double resumeAt;
 
         internal bool ready { get { return !done && Engine.frame > yieldFrame && Engine.time >= resumeAt; } }
 
+        // As in Unity, an exception is logged and ends only this coroutine.
         internal void Step() {
-            done = !routine.MoveNext();
+            try {
+                done = !routine.MoveNext();
+            }
+            catch (Exception e) {
+                Debug.Log(e.GetType().Name + ": " + e.Message);
+                done = true;
+            }
             yieldFrame = Engine.frame;
             resumeAt = Engine.time + ((routine.Current as WaitForSeconds)?.seconds ?? 0);
         }

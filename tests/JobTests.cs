@@ -48,6 +48,9 @@ public class JobTests {
         Assert.True(SoundManager_Script._instance.musicSource.isPlaying);
         Assert.Equal(1, Count("Ads: logScreen User started playing : 2"));
         Assert.Equal(1, Count("Ads: hideBanner"));
+        // Level numbers run 0 to 10 here, so 11 has no level to load, and the scene still starts.
+        Play(11, "wait 1");
+        Assert.True(Shown("LoadingScreen"));
     }
 
     [Fact]
@@ -191,6 +194,9 @@ public class JobTests {
         Assert.Equal(1, Time.timeScale);
         Assert.False(Shown("PauseDialog"));
         Assert.True(Shown("gp_1") && SoundManager_Script._instance.musicSource.isPlaying);
+        Do("key escape", "tap Gameplay resume_game_play", "wait 0.6");
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(1, Count("Ads: showAd 3"));
     }
 
     [Fact]
