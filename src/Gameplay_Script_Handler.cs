@@ -568,7 +568,8 @@ public class Gameplay_Script_Handler : MonoBehaviour {
         while (i <= coinPerLevel) {
             tempCoin = i;
             coinText.GetComponent<Text>().text = tempCoin.ToString();
-            // A step a frame, whatever the time scale, which drops to near zero 2 s after the count starts.
+            // A step a frame, whatever the time scale, which drops to near zero 2 s after the
+            // count starts.
             yield return null;
             i += 5;
         }

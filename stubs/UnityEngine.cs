@@ -145,13 +145,13 @@ namespace UnityEngine {
             }
         }
 
-        internal void Message(string name) {
+        internal object Message(string name) {
             MethodInfo method;
             if (!messages.TryGetValue((GetType(), name), out method)) {
                 method = GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
                 messages[(GetType(), name)] = method;
             }
-            method?.Invoke(this, null);
+            return method?.Invoke(this, null);
         }
 
         // Runs the routine at once up to its first yield.
@@ -161,8 +161,7 @@ namespace UnityEngine {
 
         // Runs this script's coroutine method of that name; only this form can be stopped by name.
         public Coroutine StartCoroutine(string methodName) {
-            var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
-            return Begin((IEnumerator)method.Invoke(this, null), methodName);
+            return Begin((IEnumerator)Message(methodName), methodName);
         }
 
         Coroutine Begin(IEnumerator routine, string methodName) {
