@@ -75,7 +75,7 @@ public class Gameplay_Script_Handler : MonoBehaviour {
 
     public Image healthBg;
     public static Gameplay_Script_Handler gsh;
-    private int coinPerLevel;
+    private int newTotalCoins;
     private void Awake() {
         // Set first: level scripts and triggers reach this handler through gsh.
         gsh = this;
@@ -184,11 +184,11 @@ public class Gameplay_Script_Handler : MonoBehaviour {
     }
 
     /// <summary>
-    /// temp indexes the level's secObjective array; level 1 uses entries 0 and 2.
+    /// index picks an entry of the level's secObjective array; level 1 uses entries 0 and 2.
     /// </summary>
-    void initializeObjective_Text(int temp)
+    void initializeObjective_Text(int index)
     {
-        objectives.text = totalLevels[selectedLevel_Prefs].GetComponent<LevelViewModel_Handler>().secObjective[temp];
+        objectives.text = totalLevels[selectedLevel_Prefs].GetComponent<LevelViewModel_Handler>().secObjective[index];
         objective_dailoug.SetActive(true);
     }
 
@@ -200,8 +200,8 @@ public class Gameplay_Script_Handler : MonoBehaviour {
     public void showPrimaryObjectives() {
         initializeObjective_Text();
     }
-    public void showSecondaryObjectives(int temp) {
-        initializeObjective_Text(temp);      
+    public void showSecondaryObjectives(int index) {
+        initializeObjective_Text(index);      
     }
 
     void LateUpdate()
@@ -298,12 +298,12 @@ public class Gameplay_Script_Handler : MonoBehaviour {
     /// <summary>
     /// Toggles only the listed controls. Levels 1 and 10 never show the kill counter.
     /// </summary>
-    public void buttonStates(bool temp) {
+    public void buttonStates(bool shown) {
         for (int i = 0; i < buttonsToDisable.Length; i++) {
-            buttonsToDisable[i].gameObject.SetActive(temp);
+            buttonsToDisable[i].SetActive(shown);
         }
         if(selectedLevel_Prefs != 1 && selectedLevel_Prefs != 10)
-        totalEnemies_Kill.SetActive(temp);
+        totalEnemies_Kill.SetActive(shown);
         else {
             totalEnemies_Kill.SetActive(false);
         }
@@ -328,9 +328,9 @@ public class Gameplay_Script_Handler : MonoBehaviour {
     /// true hides the controls, shows the fill bar and places the hacking animation at the
     /// terminal; false undoes all three.
     /// </summary>
-    public void startHackingTerminalState(bool temp) {
+    public void startHackingTerminalState(bool hacking) {
 
-        if (temp) {
+        if (hacking) {
             buttonStates(false);
             if (!fillerParent.activeSelf) {
                 fillerParent.SetActive(true);
@@ -340,7 +340,7 @@ public class Gameplay_Script_Handler : MonoBehaviour {
             sHEH.hackingAnimation.transform.rotation = sHEH.hackingSpawnArea.rotation;
             sHEH.hackingAnimation.SetActive(true);
         }
-        else if(!temp) {
+        else {
             buttonStates(true);
             startHacking = false;
             if (fillerParent.activeSelf) {
@@ -414,9 +414,9 @@ public class Gameplay_Script_Handler : MonoBehaviour {
     }
 
 
-    public void delayedLevelComplete_Fail(bool temp) {
+    public void delayedLevelComplete_Fail(bool complete) {
         hide_all_game_play_buttons();
-        if (temp) {
+        if (complete) {
             StartCoroutine(delayedLevelComplete());
         }
         else {
@@ -520,10 +520,9 @@ public class Gameplay_Script_Handler : MonoBehaviour {
                 SoundManager_Script._instance.gp_Sound_Stop();
                 SoundManager_Script._instance.levelFail_Or_CompleteSound(SoundManager_Script._instance.levelComplete);
             }
-            // Holds the new coin total, not the amount earned, and the counter animation below
-            // counts up to it.
-            coinPerLevel = MyStoreHandler.myStoreInstance.getTotalCoins() + MyStoreHandler.myStoreInstance.assignCoinsPerLevel(selectedLevel_Prefs -1);
-            MyStoreHandler.myStoreInstance.setTotalCoins(coinPerLevel);
+            // The counter animation below counts up to the new total, not to the amount earned.
+            newTotalCoins = MyStoreHandler.myStoreInstance.getTotalCoins() + MyStoreHandler.myStoreInstance.assignCoinsPerLevel(selectedLevel_Prefs -1);
+            MyStoreHandler.myStoreInstance.setTotalCoins(newTotalCoins);
             hide_all_game_play_buttons();
             // Level 3 shows the rate dialog once per install, over the already-open complete
             // dialog.
@@ -563,11 +562,9 @@ public class Gameplay_Script_Handler : MonoBehaviour {
     /// total, e.g. 35 for 37.
     /// </summary>
     IEnumerator delayedCoinTextShower() {
-        int tempCoin = 0;
         int i = 0;
-        while (i <= coinPerLevel) {
-            tempCoin = i;
-            coinText.GetComponent<Text>().text = tempCoin.ToString();
+        while (i <= newTotalCoins) {
+            coinText.text = i.ToString();
             // A step a frame, whatever the time scale, which drops to near zero 2 s after the
             // count starts.
             yield return null;

@@ -167,7 +167,7 @@ public class LevelViewModel_Handler : MonoBehaviour {
     public void playerSpawnArea() {
         player.position = spawnLocation.position;
         player.rotation = spawnLocation.rotation;
-        player.transform.parent.gameObject.SetActive(true);
+        player.parent.gameObject.SetActive(true);
         player.GetComponent<FPSPlayer>().crosshairVisibleState = true;
         fadeUI_Image.GetComponent<FadeIN_OutScriptHandler>().FadeOut();
     }
