@@ -1,4 +1,4 @@
-// The start: plays the engine's part for the game's scripts. It loads the play scene, then reads the
+// Plays the engine's part for the game's scripts. It loads the play scene, then reads the
 // player's input from standard input, one command a line (see README.md).
 using System;
 using System.Globalization;

@@ -9,10 +9,10 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test plays the example's play scene with the example's own commands.
-public class JobTests {
+public class PlaySceneTests {
     readonly StringWriter log = new StringWriter();
 
-    public JobTests() {
+    public PlaySceneTests() {
         PlayerPrefs.DeleteAll();
         Console.SetOut(log);
     }
